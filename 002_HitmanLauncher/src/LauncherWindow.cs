@@ -1,12 +1,16 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
+using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 
 namespace HitmanLauncher
@@ -24,9 +28,12 @@ namespace HitmanLauncher
         [DllImport("user32.dll")] private static extern bool IsWindowVisible(IntPtr hWnd);
         [DllImport("user32.dll")] private static extern bool EnumWindows(EnumWindowsProc enumProc, IntPtr lParam);
 
+        private delegate bool EnumWindowsProc(IntPtr hWnd, IntPtr lParam);
+
         private const uint SWP_NOMOVE = 0x0002;
         private const uint SWP_NOSIZE = 0x0001;
         private const uint SWP_SHOWWINDOW = 0x0040;
+        private const int SW_RESTORE = 9;
 
         private StackPanel _mainView;
         private StackPanel _aboutView;
@@ -476,6 +483,80 @@ namespace HitmanLauncher
             // Handling the preview event here keeps minimise and close from turning into a drag.
             btn.PreviewMouseLeftButtonDown += (s, e) => { e.Handled = true; onClick(); };
             return btn;
+        }
+
+        // The logo is the logo.png resource embedded in Hitman_Launcher.exe. OnLoad reads it fully
+        // before the stream is closed.
+        private ImageSource LoadLogoBitmap()
+        {
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("logo.png"))
+            {
+                BitmapImage bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.StreamSource = stream;
+                bitmap.EndInit();
+                bitmap.Freeze();
+                return bitmap;
+            }
+        }
+
+        private void OpenUrl(string url)
+        {
+            try
+            {
+                Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Starts the game from the launcher's own folder, where the setup installs both. Once the
+        /// game's window shows, or the game exits, or about 30 seconds pass, the launcher closes.
+        /// </summary>
+        private void LaunchGame()
+        {
+            string gameDir = AppDomain.CurrentDomain.BaseDirectory;
+            string gameExe = System.IO.Path.Combine(gameDir, "HitmanContracts.exe");
+            if (!File.Exists(gameExe))
+            {
+                MessageBox.Show("O'yin fayli topilmadi:\n" + gameExe, "Xatolik", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            Process game;
+            try
+            {
+                game = Process.Start(new ProcessStartInfo { FileName = gameExe, WorkingDirectory = gameDir, UseShellExecute = false });
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("O'yinni ishga tushirishda xatolik yuz berdi:\n" + ex.Message, "Xatolik", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            // The launcher is the foreground process now, so it may hand that right to the game.
+            AllowSetForegroundWindow(game.Id);
+
+            Thread waitThread = new Thread(() =>
+            {
+                IntPtr hwnd = IntPtr.Zero;
+                for (int i = 0; i < 60 && hwnd == IntPtr.Zero && !game.HasExited; i++)
+                {
+                    Thread.Sleep(500);
+                    hwnd = FindGameWindow(game.Id);
+                }
+                if (hwnd != IntPtr.Zero)
+                {
+                    ShowWindow(hwnd, SW_RESTORE);
+                    // IntPtr.Zero is HWND_TOP: the game's window goes to the top of the z-order.
+                    SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_SHOWWINDOW);
+                    SetForegroundWindow(hwnd);
+                }
+                this.Dispatcher.Invoke(() => { this.Close(); });
+            });
+            waitThread.IsBackground = true;
+            waitThread.Start();
         }
 
         /// <summary>

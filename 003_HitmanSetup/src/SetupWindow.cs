@@ -1,12 +1,14 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
+using System.Windows.Media.Imaging;
 
 namespace HitmanSetup
 {
@@ -250,6 +252,22 @@ namespace HitmanSetup
             mainBorder.Child = mainGrid;
             root.Children.Add(mainBorder);
             Content = root;
+        }
+
+        // The logo is the logo.png resource embedded in Hitman_Setup.exe. OnLoad reads it fully
+        // before the stream is closed.
+        private ImageSource LoadLogoBitmap()
+        {
+            using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("logo.png"))
+            {
+                BitmapImage bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                bitmap.CacheOption = BitmapCacheOption.OnLoad;
+                bitmap.StreamSource = stream;
+                bitmap.EndInit();
+                bitmap.Freeze();
+                return bitmap;
+            }
         }
 
         // --- Wizard Step 1: Agreement (Terms & Responsibilities) ---
