@@ -535,6 +535,9 @@ namespace HitmanLauncher
                 return;
             }
 
+            // Disabled, the play button takes no more presses, so a double-click starts one game.
+            _mainView.IsEnabled = false;
+
             // The launcher is the foreground process now, so it may hand that right to the game.
             AllowSetForegroundWindow(game.Id);
 
