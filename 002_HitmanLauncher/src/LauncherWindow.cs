@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -259,7 +258,7 @@ namespace HitmanLauncher
                 CornerRadius = new CornerRadius(7),
                 Height = 34,
                 Width = 140,
-                Cursor = System.Windows.Input.Cursors.Hand,
+                Cursor = Cursors.Hand,
                 HorizontalAlignment = HorizontalAlignment.Center
             };
             TextBlock btnBackText = new TextBlock
@@ -315,7 +314,7 @@ namespace HitmanLauncher
             {
                 CornerRadius = new CornerRadius(8),
                 Height = isPrimary ? 50 : 44,
-                Cursor = System.Windows.Input.Cursors.Hand
+                Cursor = Cursors.Hand
             };
 
             TextBlock btnText = new TextBlock
@@ -381,7 +380,7 @@ namespace HitmanLauncher
                 BorderThickness = new Thickness(1),
                 CornerRadius = new CornerRadius(8),
                 Height = 44,
-                Cursor = System.Windows.Input.Cursors.Hand
+                Cursor = Cursors.Hand
             };
 
             StackPanel stack = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = VerticalAlignment.Center };
@@ -447,7 +446,7 @@ namespace HitmanLauncher
                 Height = 28,
                 CornerRadius = new CornerRadius(5),
                 Background = Brushes.Transparent,
-                Cursor = System.Windows.Input.Cursors.Hand,
+                Cursor = Cursors.Hand,
                 Margin = new Thickness(3, 0, 0, 0)
             };
             TextBlock txt = new TextBlock

@@ -196,7 +196,7 @@ namespace HitmanSetup
                                     entry.ExtractToFile(entryPath, true);
                                     
                                     // UI interfeysini dinamik yangilash
-                                    double pct = (double)(i + 1) / (double)totalEntries * 100;
+                                    double pct = (double)(i + 1) / totalEntries * 100;
                                     string fileName = entry.Name;
                                     // Invoke blocks this worker until the UI thread applies the
                                     // update, which holds extraction to the UI's pace but keeps
@@ -262,7 +262,7 @@ namespace HitmanSetup
                             // Files that already exist in the target folder are overwritten.
                             File.Copy(file, destFile, true);
                             
-                            double pct = (double)(i + 1) / (double)total * 100;
+                            double pct = (double)(i + 1) / total * 100;
                             string fileName = Path.GetFileName(file);
                             this.Dispatcher.Invoke(() =>
                             {
