@@ -76,7 +76,7 @@ namespace HitmanLauncher
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(38) });
             mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
 
-            // TITLEBAR HEADER (Yangi, o'tkir zamonaviy header label bilan)
+            // TITLEBAR HEADER
             Grid header = new Grid { Background = new SolidColorBrush(Color.FromArgb(1, 14, 16, 21)) };
             // DragMove must be called while the left button is down, so the state is checked
             // first.

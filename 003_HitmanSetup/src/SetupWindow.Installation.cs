@@ -50,7 +50,7 @@ namespace HitmanSetup
             };
             panel.Children.Add(desc);
 
-            // Dekoratsion launcher ishga tushirish checkbox element
+            // Launcher ishga tushirish checkbox elementi
             StackPanel checkStack = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center, Margin = new Thickness(0, 0, 0, 20), Cursor = Cursors.Hand };
             _chkLaunchAfter = new Border
             {
@@ -209,8 +209,8 @@ namespace HitmanSetup
                                         _txtStatus.Text = "O'rnatilmoqda: " + (fileName.Length > 28 ? fileName.Substring(0, 25) + "..." : fileName);
                                         _txtPercent.Text = string.Format("{0:0}%", pct);
                                         // The bar is never narrower than 4 units, so a sliver
-                                        // stays visible at 0%; at 50% with a maximum of 300 it is
-                                        // 150 wide.
+                                        // stays visible at 0%; at 50% with the maximum of 360 it is
+                                        // 180 wide.
                                         _progressBar.Width = Math.Max(4, _progressWidthMax * (pct / 100.0));
                                     });
                                 }
@@ -222,12 +222,12 @@ namespace HitmanSetup
                         // Ko'chiriladigan fayllarni oldindan aniqlab olish (progress hisob-kitobi uchun)
                         List<string> filesToCopy = new List<string>();
                         string[] excludedDirs = new[] { ".git", ".gemini", "tools", "generated_npc_voices", "BACKUP_AUDIO_ORIGINAL" };
-                        foreach (string rel in Directory.GetFiles(sourceDir, "*.*", SearchOption.AllDirectories))
+                        foreach (string filePath in Directory.GetFiles(sourceDir, "*.*", SearchOption.AllDirectories))
                         {
                             // The relative path is taken by cutting off the length of
                             // BaseDirectory, which relies on every enumerated path starting with
                             // exactly that string.
-                            string relativePath = rel.Substring(sourceDir.Length).TrimStart('\\', '/');
+                            string relativePath = filePath.Substring(sourceDir.Length).TrimStart('\\', '/');
                             bool isExcluded = false;
                             foreach (string dir in excludedDirs)
                             {
@@ -240,13 +240,13 @@ namespace HitmanSetup
                                     break;
                                 }
                             }
-                            if (rel.EndsWith(".py", StringComparison.OrdinalIgnoreCase) || rel.EndsWith(".pyc", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
+                            if (filePath.EndsWith(".py", StringComparison.OrdinalIgnoreCase) || filePath.EndsWith(".pyc", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
                             // The setup program itself and the archive are never copied into the
                             // target folder.
-                            if (Path.GetFileName(rel).Equals("Hitman_Setup.exe", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
-                            if (Path.GetFileName(rel).Equals("data.bin", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
+                            if (Path.GetFileName(filePath).Equals("Hitman_Setup.exe", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
+                            if (Path.GetFileName(filePath).Equals("data.bin", StringComparison.OrdinalIgnoreCase)) isExcluded = true;
 
-                            if (!isExcluded) filesToCopy.Add(rel);
+                            if (!isExcluded) filesToCopy.Add(filePath);
                         }
 
                         // Olib chiqiladigan arxiv mavjud bo'lmagan ochiq rejalash taqdirida kengaytirilgan nusxa ko'chirilishi (Fallback recursive copy)

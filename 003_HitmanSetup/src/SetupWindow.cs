@@ -55,7 +55,7 @@ namespace HitmanSetup
         private bool _launchAfter = true;
         private string _installedPath = "";
 
-        // Sidebar Step Steps labels
+        // Sidebar step labels
         private TextBlock _lblStep1, _lblStep2, _lblStep3, _lblStep4;
 
         public SetupWindow()
