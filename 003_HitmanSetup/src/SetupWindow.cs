@@ -180,7 +180,7 @@ namespace HitmanSetup
 
             sidebar.Children.Add(imgLogo);
 
-            TextBlock lblBrand1 = new TextBlock
+            TextBlock lblBrandTitle = new TextBlock
             {
                 Text = "H I T M A N",
                 Foreground = Brushes.White,
@@ -189,7 +189,7 @@ namespace HitmanSetup
                 HorizontalAlignment = HorizontalAlignment.Center,
                 Margin = new Thickness(0, 10, 0, 0)
             };
-            TextBlock lblBrand2 = new TextBlock
+            TextBlock lblBrandSub = new TextBlock
             {
                 Text = "K O N T R A K T L A R",
                 Foreground = new SolidColorBrush(Color.FromRgb(235, 30, 30)),
@@ -198,8 +198,8 @@ namespace HitmanSetup
                 HorizontalAlignment = HorizontalAlignment.Center,
                 Margin = new Thickness(0, 2, 0, 16)
             };
-            sidebar.Children.Add(lblBrand1);
-            sidebar.Children.Add(lblBrand2);
+            sidebar.Children.Add(lblBrandTitle);
+            sidebar.Children.Add(lblBrandSub);
 
             // Steps list
             StackPanel stepsList = new StackPanel { Margin = new Thickness(18, 0, 0, 0) };
